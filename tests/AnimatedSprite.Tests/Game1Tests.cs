@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
@@ -80,6 +81,26 @@ namespace AnimatedSprite.Tests
                 {
                     Assert.Equal(i == 1 * 4 + 2 ? Color.Lime : Color.Transparent, pixels[i]);
                 }
+            }
+        }
+
+        [Fact]
+        public void BackButtonEndsTheGame()
+        {
+            // MonoGame deletes a disposed game's GL context on a later game's frame, after SDL has
+            // restarted, which crashes Run(); deleting it now, while SDL is down, does nothing.
+            typeof(GraphicsDevice).GetMethod("DisposeContexts", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            using (var game = new Game1())
+            {
+                Assert.True(VirtualGamePad.HoldBack());
+                // Should Back fail to end the game, it is ended after 10 s and the test fails.
+                var timedOut = false;
+                using (new Timer(_ => { timedOut = true; game.Exit(); }, null, 10000, Timeout.Infinite))
+                {
+                    game.Run();
+                }
+
+                Assert.False(timedOut);
             }
         }
     }

@@ -55,8 +55,7 @@ namespace AnimatedSprite
         protected override void Update(GameTime gameTime)
         {
             // Allows the game to exit
-            var gamePadState = GamePad.GetState(PlayerIndex.One);
-            if (gamePadState.Buttons.Back == ButtonState.Pressed)
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
             {
                 this.Exit();
             }
